@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives health as a fraction between 0 and 1.
+/// </summary>
+interface IHealthUpdate
+{
+    void HealthUpdate(float amount);
+}
