@@ -1,15 +1,6 @@
 using UnityEngine;
 using System;
 
-public interface ICameraModifier
-{
-	int Order { get; }
-
-	void InitCamera (ref Vector3 position, ref Quaternion rotation);
-
-	void ModifyCamera (ref Vector3 position, ref Quaternion rotation);
-}
-
 public class CameraMotion : MonoBehaviour
 {
 	[Tooltip("The default distance for the camera.")]
