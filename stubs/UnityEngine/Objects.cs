@@ -25,8 +25,10 @@ namespace UnityEngine
         public static GameObject Instantiate(GameObject original) => PlayerLoop.Clone(original);
         public static void Destroy(Object obj) => PlayerLoop.Destroy(obj as GameObject);
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            PlayerLoop.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            PlayerLoop.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<T>().ToArray();
     }
 
     public sealed class GameObject : Object
