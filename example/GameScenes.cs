@@ -151,14 +151,14 @@ public static class GameScenes
             ("TimeAliveText", Add<Text>(Make("TimeAlive", endScreen.transform))));
 
         Transform spawners = Make("Spawners").transform;
-        foreach (var (x, y) in new[] { (9f, 5f), (-9f, -5f), (-9f, 5f), (9f, -5f) })
+        foreach (var (n, x, y) in new[] { (1, 9f, 5f), (2, -9f, -5f), (3, -9f, 5f), (4, 9f, -5f) })
         {
             var enemies = new List<EnemySpawner.Enemy>
             {
                 new EnemySpawner.Enemy { EnemyPrefab = stabber, SpawnChance = 3f },
                 new EnemySpawner.Enemy { EnemyPrefab = exploder, SpawnChance = 1f }
             };
-            Add<EnemySpawner>(Make("Spawner", spawners, x, y), ("_spawnDelay", 2f), ("Enemies", enemies));
+            Add<EnemySpawner>(Make("Spawner" + n, spawners, x, y), ("_spawnDelay", 2f), ("Enemies", enemies));
         }
 
         GameObject body = Make("Player");

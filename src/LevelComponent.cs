@@ -100,9 +100,8 @@ public class LevelComponent : MonoBehaviour, ILevelHandler
 
         //Spawn new enemies
         _spawneridx++;
-        // Keeps the index inside the array, so the last spawner is never enabled by this loop.
-        if (_spawneridx > _spawnerList.Length - 1)
-            _spawneridx = _spawnerList.Length - 1;
+        if (_spawneridx > _spawnerList.Length)
+            _spawneridx = _spawnerList.Length;
         for (int i = 0; i < _spawneridx; i++)
         {
             if(!_spawnerList[i].gameObject.activeInHierarchy)

@@ -86,7 +86,7 @@ public class UIManager : MonoBehaviour
         FollowersCollected.text = "KNIGHTS RESCUED: " + GameStats.Instance.FollowersCollected;
         EnemiesKilledText.text = "ENEMIES KILLED: " + GameStats.Instance.EnemiesKilled;
 
-        // Rounded to whole seconds: 125.6 s becomes 126, shown as 2:6.
+        // Rounded to whole seconds: 125.6 s becomes 126, shown as 2:06.
         int realTime = Mathf.RoundToInt(Time.realtimeSinceStartup - _startRealTime);
         // Best time is stored as minutes and seconds only when beaten.
         if (GameStats.Instance.MaxTime < realTime)
@@ -99,8 +99,8 @@ public class UIManager : MonoBehaviour
         int min = realTime/60;
         realTime %= 60;
         
-        // Seconds are not zero-padded, so 2:06 shows as 2:6.
-        TimeAliveText.text = "TIME ALIVE: " + min + ":" + realTime;
+        // Seconds are zero-padded, so 126 s shows as 2:06.
+        TimeAliveText.text = "TIME ALIVE: " + min + ":" + realTime.ToString("00");
 
 
         if (GameStats.Instance.MaxFollowersCollected < GameStats.Instance.FollowersCollected)

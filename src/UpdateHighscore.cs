@@ -9,6 +9,6 @@ public class UpdateHighscore : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        GetComponent<Text>().text = "Highscore:\n\n Enemies Killed: " + PlayerPrefs.GetInt("EnemiesKilled") + "\n Knights Rescued: " + PlayerPrefs.GetInt("KnightsRescued") + "\n Time Survived: " + PlayerPrefs.GetInt("Minutes") + ":" + PlayerPrefs.GetInt("Seconds");
+        GetComponent<Text>().text = "Highscore:\n\n Enemies Killed: " + PlayerPrefs.GetInt("EnemiesKilled") + "\n Knights Rescued: " + PlayerPrefs.GetInt("KnightsRescued") + "\n Time Survived: " + PlayerPrefs.GetInt("Minutes") + ":" + PlayerPrefs.GetInt("Seconds").ToString("00");
 	}
 }

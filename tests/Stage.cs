@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -9,7 +11,8 @@ using Xunit;
 static class Stage
 {
     /// <summary>
-    /// Loads a scene through the engine with the input released, and runs the frame that loads it.
+    /// Loads a scene through the engine with the input released, and runs the frame that loads it
+    /// and the scene's first frame.
     /// </summary>
     public static void Load(string scene)
     {
@@ -20,7 +23,25 @@ static class Stage
         foreach (KeyCode key in Enum.GetValues<KeyCode>())
             Input.SetKey(key, false);
         SceneManager.LoadScene(scene);
-        PlayerLoop.Frame();
+        Frames(2);
+    }
+
+    /// <summary>
+    /// The example's scenes, registered as the example does, with the run's counts and bests at
+    /// zero as in a new game.
+    /// </summary>
+    public static void Arena()
+    {
+        GameScenes.Register();
+        GameStats stats = GameStats.Instance;
+        stats.EnemiesKilled = stats.FollowersCollected = stats.MaxEnemiesKilled = stats.MaxFollowersCollected = stats.MaxTime = 0;
+        Load("Scene01_SurvivalArena");
+    }
+
+    public static void Menu()
+    {
+        GameScenes.Register();
+        Load("Scene00_MainMenu");
     }
 
     /// <summary>
@@ -37,4 +58,40 @@ static class Stage
         for (int i = 0; i < count; i++)
             PlayerLoop.Frame();
     }
+
+    /// <summary>
+    /// How many active objects have the name; each one counted is renamed.
+    /// </summary>
+    public static int Count(string name)
+    {
+        int count = 0;
+        for (GameObject go; (go = GameObject.Find(name)) != null; count++)
+            go.name = "counted";
+        return count;
+    }
+
+    /// <summary>
+    /// What the action writes to standard output, or to standard error.
+    /// </summary>
+    public static string Printed(Action action, bool error = false)
+    {
+        var writer = new StringWriter();
+        TextWriter old = error ? Console.Error : Console.Out;
+        if (error) Console.SetError(writer); else Console.SetOut(writer);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            if (error) Console.SetError(old); else Console.SetOut(old);
+        }
+        return writer.ToString();
+    }
+
+    /// <summary>
+    /// A private [SerializeField] field, read as the inspector would.
+    /// </summary>
+    public static T Field<T>(object target, string name) =>
+        (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 }
