@@ -179,7 +179,7 @@ public static class GameScenes
         Add<ForceOnFire>(body, ("PushbackStrength", 0.5f));
         GameObject muzzleLight = Make("MuzzleLight", body.transform);
         Add<OnFireSpawnParticle>(body, ("MuzzleFlashParticle", particle), ("MuzzleLight", Add<Light>(muzzleLight, ("intensity", 0f))));
-        Add<CameraEffects>(body, ("ShakeIntensity", 0.5f), ("ShakeDuration", 0.3f), ("KickIntensity", 0.1f));
+        Add<CameraEffects>(body, ("ShakeIntensity", 0.5f), ("ShakeDuration", 0.3f), ("KickIntensity", 0.3f));
         Add<SoundOnDisplacement>(body, ("Distance", 2f), ("Sound", stepSound), ("VolumeFactor", 0.5f));
         GameObject model = Make("Model", body.transform);
         Add<Animator>(model);

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
+        internal float fieldOfView = 60f;
 
         /// <summary>
         /// The first active camera tagged "MainCamera".

@@ -21,7 +21,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float drag;
-        public float mass = 1f;
 
         public Vector3 position
         {
@@ -29,8 +28,11 @@ namespace UnityEngine
             set => transform.position = value;
         }
 
+        /// <summary>
+        /// The body's mass is 1.
+        /// </summary>
         public void AddForce(Vector3 force, ForceMode mode) =>
-            velocity += mode == ForceMode.Impulse ? force / mass : force * Time.deltaTime;
+            velocity += mode == ForceMode.Impulse ? force : force * Time.deltaTime;
 
         public void MovePosition(Vector3 position) => this.position = position;
     }
