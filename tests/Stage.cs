@@ -90,7 +90,7 @@ static class Stage
     }
 
     /// <summary>
-    /// A private [SerializeField] field, read as the inspector would.
+    /// A private field of a component, read through reflection.
     /// </summary>
     public static T Field<T>(object target, string name) =>
         (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
