@@ -62,7 +62,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type t in required.Types.Where(t => !Components.Any(t.IsInstanceOfType)))
@@ -213,6 +213,6 @@ namespace UnityEngine
             Types = types;
         }
 
-        public Type[] Types { get; }
+        internal Type[] Types { get; }
     }
 }
