@@ -95,6 +95,7 @@ public static class GameScenes
 
         GameObject bulletPrefab = Make("Bullet", prefabs);
         bulletPrefab.layer = bullet;
+        Add<Renderer>(bulletPrefab);
         Add<NormalBullet>(bulletPrefab, ("_bulletSpeed", 20f));
         Add<Rigidbody>(bulletPrefab);
         Add<SphereCollider>(bulletPrefab, ("radius", 0.2f), ("isTrigger", true));

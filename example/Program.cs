@@ -100,13 +100,17 @@ public static class Program
     }
 
     /// <summary>
-    /// What the screen shows: the drawn objects with their place, and the UI's texts, bars and
-    /// panels.
+    /// What the screen shows: the drawn objects with their place, the camera, the lights, and the
+    /// UI's texts, bars and panels.
     /// </summary>
     static void Show()
     {
         foreach (Renderer r in UnityEngine.Object.FindObjectsOfType<Renderer>().Where(r => r.enabled))
             Console.WriteLine($"object {r.gameObject.name} {r.transform.position.x:0.00} {r.transform.position.y:0.00}");
+        if (Camera.main != null)
+            Console.WriteLine($"camera {Camera.main.transform.position.x:0.00} {Camera.main.transform.position.y:0.00}");
+        foreach (Light l in UnityEngine.Object.FindObjectsOfType<Light>().Where(l => l.enabled))
+            Console.WriteLine($"light {l.gameObject.name} {l.intensity:0.00}");
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
             Console.WriteLine($"text {t.gameObject.name}: {string.Join(" / ", t.text.Split('\n').Select(s => s.Trim()).Where(s => s != ""))}");
         foreach (Image i in UnityEngine.Object.FindObjectsOfType<Image>())
