@@ -144,7 +144,7 @@ public static class GameScenes
         endScreen.SetActive(false);
         Add<UIManager>(canvas,
             ("_healthBar", Add<Image>(Make("HealthBar", canvas.transform))),
-            ("_experienceBar", Add<Image>(Make("ExperienceBar", canvas.transform), ("fillAmount", 0f))),
+            ("_experienceBar", Add<Image>(Make("ExperienceBar", canvas.transform), ("_fillAmount", 0f))),
             ("_levelText", Add<Text>(Make("Level", canvas.transform), ("text", "0"))),
             ("_endOfGameUI", Add<CanvasGroup>(endScreen)),
             ("FollowersCollected", Add<Text>(Make("KnightsRescued", endScreen.transform))),

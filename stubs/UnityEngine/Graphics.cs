@@ -144,7 +144,13 @@ namespace UnityEngine.UI
 {
     public class Image : Behaviour
     {
-        public float fillAmount = 1f;
+        float _fillAmount = 1f;
+
+        public float fillAmount
+        {
+            get => _fillAmount;
+            set => _fillAmount = Mathf.Clamp01(value);
+        }
     }
 
     public class Text : Behaviour
