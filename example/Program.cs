@@ -107,8 +107,9 @@ public static class Program
     {
         foreach (Renderer r in UnityEngine.Object.FindObjectsOfType<Renderer>().Where(r => r.enabled))
             Console.WriteLine($"object {r.gameObject.name} {r.transform.position.x:0.00} {r.transform.position.y:0.00}");
-        if (Camera.main != null)
-            Console.WriteLine($"camera {Camera.main.transform.position.x:0.00} {Camera.main.transform.position.y:0.00}");
+        Camera camera = Camera.main;
+        if (camera != null)
+            Console.WriteLine($"camera {camera.transform.position.x:0.00} {camera.transform.position.y:0.00}");
         foreach (Light l in UnityEngine.Object.FindObjectsOfType<Light>().Where(l => l.enabled))
             Console.WriteLine($"light {l.gameObject.name} {l.intensity:0.00}");
         foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>())
