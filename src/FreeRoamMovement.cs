@@ -38,10 +38,6 @@ public class FreeRoamMovement : MonoBehaviour
             movement /= inputMag;
         }
 
-        // Near-zero input adds no force and leaves the animator values unchanged.
-        if (inputMag <= 0.01f)
-            return;
-
         Vector2 dir = movement.normalized;
 
         Vector2 curVelocity = _rb.velocity;
@@ -58,15 +54,22 @@ public class FreeRoamMovement : MonoBehaviour
             movementAcceleration = Mathf.Lerp(TakeOffBurst, MovementAcceleration, curVelMag / TakeOffBurstThreshold);
         }
 
-        _anim.SetFloat("Speed", movement.magnitude);
-        if (_anim.GetBool("isShooting") && movement.magnitude > 0.25f)
+        if (_anim != null)
         {
-            _anim.SetFloat("Blend", 0.5f);
+            _anim.SetFloat("Speed", movement.magnitude);
+            if (_anim.GetBool("isShooting") && movement.magnitude > 0.25f)
+            {
+                _anim.SetFloat("Blend", 0.5f);
+            }
+            else
+            {
+                _anim.SetFloat("Blend", 0f);
+            }
         }
-        else
-        {
-            _anim.SetFloat("Blend", 0f);
-        }
+
+        // Near-zero input adds no force; the animator above is still set from it, so it shows standing.
+        if (inputMag <= 0.01f)
+            return;
 
         _rb.AddForce(movement * movementAcceleration, ForceMode.Acceleration);
     }

@@ -82,13 +82,16 @@ public class PlayerWeapon : WeaponBase
         Fire(this.transform.position + pos * _offset, dirN, 1f);
 
 
-        _anim.SetBool("isShooting", true);
-        if (_anim.GetFloat("Speed") < 0.25f)
+        if (_anim != null)
         {
-            _anim.SetFloat("Blend", 0.5f);
+            _anim.SetBool("isShooting", true);
+            if (_anim.GetFloat("Speed") < 0.25f)
+            {
+                _anim.SetFloat("Blend", 0.5f);
+            }
+            // Animation rate follows fire rate: a 0.25 s cooldown gives speed 2.
+            _anim.speed = 1 / FireCooldown / 2; 
         }
-        // Animation rate follows fire rate: a 0.25 s cooldown gives speed 2.
-        _anim.speed = 1 / FireCooldown / 2; 
 
         IOnFire[] particle = this.GetComponents<IOnFire>();
         foreach (IOnFire item in particle)

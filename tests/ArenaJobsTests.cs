@@ -85,6 +85,15 @@ public class ArenaJobsTests
         Assert.True(Player.GetComponent<Rigidbody>().velocity.x < 0f);
         Assert.True(GameObject.Find("Model").GetComponent<Animator>().GetBool("isShooting"));
         Assert.True(Stage.Field<Vector2>(GameObject.Find("Main Camera").GetComponent<CameraKick>(), "_kickOffset").x < 0f);
+
+        // A weapon with no animator in its children still waits out its cooldown between shots.
+        Player.GetComponent<PlayerWeapon>().enabled = false;
+        var gun = new GameObject("Gun").AddComponent<PlayerWeapon>();
+        gun.Bullet = Player.GetComponent<PlayerWeapon>().Bullet;
+        gun.FireCooldown = 0.2f;
+        Stage.Count("Bullet(Clone)");
+        Stage.Frames(30);
+        Assert.Equal(3, Stage.Count("Bullet(Clone)"));
     }
 
     [Fact]
