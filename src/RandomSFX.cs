@@ -35,9 +35,9 @@ public class RandomSFX : MonoBehaviour
 
 	public void OnDestroy ()
 	{
-		//Only play when an enemy lies in the direction we are heading
+		//Only play when an enemy lies in the direction we are heading; with no Rigidbody there is no heading
 
-		bool result = Physics.Raycast (transform.position, _rb.velocity, float.PositiveInfinity, _enemy);
+		bool result = _rb != null && Physics.Raycast (transform.position, _rb.velocity, float.PositiveInfinity, _enemy);
 
 		if (!result)
 			return;

@@ -291,6 +291,9 @@ public class ArenaJobsTests
         Assert.Matches("audio: step[12] 0.5", printed);
         Assert.Contains("audio: shot 1", printed);
         Assert.Single(GameObject.Find("GlobalAudioPlayer").GetComponents<AudioSource>());
+
+        Object.Destroy(new GameObject("Chime").AddComponent<SoundOnDeath>().gameObject);
+        Assert.DoesNotContain("OnDestroy", Stage.Printed(() => Stage.Frames(1), error: true));
     }
 
     [Fact]
