@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +11,9 @@ public class FlashOnReceiveDamage : MonoBehaviour, IOnTakeDamage
     //  Saved renderers
     private Renderer[] _renderers;
     private bool[] _wasEmissionEnabled;
+
+    //  How many live objects use each material whose emission this class turned on
+    private static readonly Dictionary<Material, int> _emissionUsers = new Dictionary<Material, int>();
 
     //  The emission property
     private int _emissionId;
@@ -30,8 +34,8 @@ public class FlashOnReceiveDamage : MonoBehaviour, IOnTakeDamage
     {
         //  Get renderers
         _renderers = GetComponentsInChildren<Renderer>();
-        // Remembers which materials already had emission so OnDestroy turns off only the keyword
-        // this component enabled.
+        // Remembers which materials had emission of their own, so OnDestroy turns off only a
+        // keyword this class enabled, once the last object using it is gone.
         _wasEmissionEnabled = new bool[_renderers.Length];
 
         //  Process materials
@@ -41,7 +45,7 @@ public class FlashOnReceiveDamage : MonoBehaviour, IOnTakeDamage
             // material, not just this object.
             Material m = _renderers[i].sharedMaterial;
 
-            if (m.IsKeywordEnabled("_EMISSION"))
+            if (m.IsKeywordEnabled("_EMISSION") && !_emissionUsers.ContainsKey(m))
             {
                 _wasEmissionEnabled[i] = true;
             }
@@ -49,6 +53,8 @@ public class FlashOnReceiveDamage : MonoBehaviour, IOnTakeDamage
             {
                 // Emission must be on for the _EmissionColor set in the property blocks to show.
                 m.EnableKeyword("_EMISSION");
+                _emissionUsers.TryGetValue(m, out int users);
+                _emissionUsers[m] = users + 1;
             }
         }
         _emissionId = Shader.PropertyToID("_EmissionColor");
@@ -60,9 +66,11 @@ public class FlashOnReceiveDamage : MonoBehaviour, IOnTakeDamage
         while (i-- > 0)
         {
             //  Restore materials
-            if (!_wasEmissionEnabled[i])
+            Material m = _renderers[i].sharedMaterial;
+            if (!_wasEmissionEnabled[i] && --_emissionUsers[m] == 0)
             {
-                _renderers[i].sharedMaterial.DisableKeyword("_EMISSION");
+                _emissionUsers.Remove(m);
+                m.DisableKeyword("_EMISSION");
             }
         }
     }

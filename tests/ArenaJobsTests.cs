@@ -116,6 +116,17 @@ public class ArenaJobsTests
         Assert.NotNull(GameObject.Find("Particle(Clone)"));
         Assert.Null(GameObject.Find("Bullet(Clone)"));
         Assert.Contains("audio: shot 1", printed);
+
+        // Enemies share their prefab's material: it keeps its emission until the last one is gone.
+        Material shared = enemy.GetComponent<Renderer>().sharedMaterial;
+        GameObject other = Spawn(0, -5f, -3f);
+        Stage.Frames(1);
+        Object.Destroy(enemy);
+        Stage.Frames(1);
+        Assert.True(shared.IsKeywordEnabled("_EMISSION"));
+        Object.Destroy(other);
+        Stage.Frames(1);
+        Assert.False(shared.IsKeywordEnabled("_EMISSION"));
     }
 
     [Fact]

@@ -43,13 +43,15 @@ namespace UnityEngine
     public class Renderer : Component
     {
         readonly MaterialPropertyBlock _block = new MaterialPropertyBlock();
-        Material _material;
+        // Serialized, so the copies of a prefab share its material, as they share the asset.
+        [SerializeField]
+        Material _material = new Material();
 
         public bool enabled = true;
 
         public Material sharedMaterial
         {
-            get => _material ?? (_material = new Material());
+            get => _material;
             set => _material = value;
         }
 
