@@ -34,6 +34,9 @@ public class BehaviorPickUp : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
+        // Only the player picks it up; a knight or anything else passing through leaves it be.
+        if (other.tag != "Player")
+            return;
         {
             FreeTrailHead head = GameObject.FindObjectOfType<FreeTrailHead>();
             if (head)

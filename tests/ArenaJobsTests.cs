@@ -189,6 +189,13 @@ public class ArenaJobsTests
         Assert.NotNull(GameObject.Find("Knight(Clone)"));
         Assert.Equal(1, GameStats.Instance.FollowersCollected);
         Assert.True((pickUp.transform.position - spot).magnitude >= 5f);
+
+        // A knight passing over it is no rescue.
+        spot = pickUp.transform.position;
+        Object.Instantiate(Player.GetComponent<LevelComponent>().NodePrefab).transform.position = spot;
+        Stage.Frames(1);
+        Assert.Equal(1, GameStats.Instance.FollowersCollected);
+        Assert.Equal(spot, pickUp.transform.position);
     }
 
     [Fact]
