@@ -62,6 +62,9 @@ public class CrosshairCursor : MonoBehaviour {
 		Vector2 hRange = ConfinesSize * 0.5f;
 
 		var target = ray.GetPoint (distance);
+		// Kept inside the confines, so the cursor stops at their edge.
+		target.x = Mathf.Clamp (target.x, ConfinesCenter.x - hRange.x, ConfinesCenter.x + hRange.x);
+		target.y = Mathf.Clamp (target.y, ConfinesCenter.y - hRange.y, ConfinesCenter.y + hRange.y);
 		transform.position = target;
 
 		// Only x and y count, so any depth difference to the player is ignored.

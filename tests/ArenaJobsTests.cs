@@ -94,6 +94,11 @@ public class ArenaJobsTests
         Stage.Count("Bullet(Clone)");
         Stage.Frames(30);
         Assert.Equal(3, Stage.Count("Bullet(Clone)"));
+
+        // The crosshair stays inside its confines, whatever the camera's view.
+        Input.mousePosition = new Vector3(1280f, 720f, 0f);
+        Stage.Frames(120);
+        Assert.Equal(new Vector3(10f, 6f, 0f), GameObject.Find("Crosshair").transform.position);
     }
 
     [Fact]
