@@ -62,15 +62,16 @@ public class FollowerManager : MonoBehaviour
     /// <summary>
     /// Checks the distance between the follower and the next object in the squad and checks whether it needs to respect the minRadius
     /// </summary>
-    /// <param name="p1">X & Z position of follower</param>
-    /// <param name="p2">X & Z position of object to follow</param>
+    /// <param name="p1">Position of follower</param>
+    /// <param name="p2">Position of object to follow</param>
     /// <returns>True if the follower has no need to move</returns>
     private bool CheckRadius(Vector3 p1, Vector3 p2)
     {
-        // Only X and Z are compared; height differences never count toward the radius.
+        // Y counts too, as followers close a gap in Y as well as in X.
         float dx = p2.x - p1.x;
+        float dy = p2.y - p1.y;
         float dz = p2.z - p1.z;
-        float distanceSqr = dx * dx + dz * dz;
+        float distanceSqr = dx * dx + dy * dy + dz * dz;
 
         if (distanceSqr <= FollowerRadius * FollowerRadius)
         {

@@ -60,7 +60,7 @@ public class StandaloneJobsTests
     [Fact]
     public void FollowersWithinTheRadiusHoldAndTheOthersCloseOnTheOneAhead()
     {
-        FollowerMovement near = null, far = null;
+        FollowerMovement near = null, far = null, above = null;
         Stage.Build(() =>
         {
             new GameObject("Player") { tag = "Player" }.AddComponent<PlayerMovement>();
@@ -71,10 +71,13 @@ public class StandaloneJobsTests
             near.transform.position = new Vector3(0.5f, 0, 0);
             far = new GameObject("Far").AddComponent<FollowerMovement>();
             far.transform.position = new Vector3(5f, 0, 0);
+            above = new GameObject("Above").AddComponent<FollowerMovement>();
+            above.transform.position = new Vector3(5f, 5f, 0);
         });
         Stage.Frames(60);
         Assert.Equal(0.5f, near.transform.position.x, 3);
         Assert.InRange(far.transform.position.x, 1.3f, 1.5f);
+        Assert.InRange((above.transform.position - far.transform.position).magnitude, 0.8f, 1f);
     }
 
     [Fact]
