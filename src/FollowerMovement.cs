@@ -40,7 +40,7 @@ public class FollowerMovement : MonoBehaviour
 
         // Casting to Vector2 drops z, so followers close only the XY gap.
         Vector2 stepDiff = _newPosition - transform.position;
-        // Moving a fifth of the gap each frame eases in, and the speed depends on frame rate.
-        transform.Translate(stepDiff * 0.2f);
+        // Moving a fifth of the gap each 1/60 s eases in, whatever the frame rate.
+        transform.Translate(stepDiff * (1f - Mathf.Pow(0.8f, 60f * Time.deltaTime)));
     }
 }

@@ -36,8 +36,8 @@ public class PlayerMovement : MonoBehaviour
         else if (Input.GetKey(KeyCode.F))
 			_velocity = Vector3.zero;
 
-        // Moves MovementSpeed units every frame with no deltaTime, so speed depends on frame rate.
-        transform.Translate(_velocity * MovementSpeed);
+        // Moves MovementSpeed units a second, whatever the frame rate.
+        transform.Translate(_velocity * MovementSpeed * Time.deltaTime);
 
 	}
 }

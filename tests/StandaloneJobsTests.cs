@@ -42,7 +42,7 @@ public class StandaloneJobsTests
         Stage.Build(() =>
         {
             snake = new GameObject("Snake").AddComponent<PlayerMovement>();
-            snake.MovementSpeed = 0.1f;
+            snake.MovementSpeed = 6f;
         });
         Input.SetKey(KeyCode.W, true);
         Stage.Frames(10);
@@ -74,6 +74,12 @@ public class StandaloneJobsTests
             above = new GameObject("Above").AddComponent<FollowerMovement>();
             above.transform.position = new Vector3(5f, 5f, 0);
         });
+        // Paused, the squad holds still.
+        Time.timeScale = 0f;
+        Vector3 held = far.transform.position;
+        Stage.Frames(10);
+        Assert.Equal(held, far.transform.position);
+        Time.timeScale = 1f;
         Stage.Frames(60);
         Assert.Equal(0.5f, near.transform.position.x, 3);
         Assert.InRange(far.transform.position.x, 1.3f, 1.5f);
