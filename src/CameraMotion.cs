@@ -33,8 +33,9 @@ public class CameraMotion : MonoBehaviour
 	void Update ()
 	{
 		// The pose is rebuilt from the player every frame, so modifiers only carry state they keep
-		// themselves. Rotation restarts from the initial one.
-		Vector3 eyePos = Player.transform.position - CameraDistance * transform.forward;
+		// themselves. Rotation, and the direction the eye is set back along, restart from the
+		// initial one.
+		Vector3 eyePos = Player.transform.position - CameraDistance * (_initialRotation * Vector3.forward);
 		Quaternion rotation = _initialRotation;
 		foreach (var mod in _camModifiers) {
 			mod.ModifyCamera (ref eyePos, ref rotation);

@@ -56,13 +56,11 @@ public class HealthComponent : MonoBehaviour, IOnTakeDamage
         if (!IsAlive)
             return;
 
-        _currentHealth -= amount;
+        // Overkill is clamped so health never reads negative, not even to the listeners.
+        _currentHealth = Mathf.Max(_currentHealth - amount, 0f);
         UpdateHealth();
         if (_currentHealth > 0)
             return;
-
-        // Overkill is clamped so health never reads negative.
-        _currentHealth = 0;
 
         // Alert all components
         IOnDeath[] components = GetComponents<IOnDeath>();
