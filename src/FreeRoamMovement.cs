@@ -67,7 +67,7 @@ public class FreeRoamMovement : MonoBehaviour
             }
         }
 
-        // Near-zero input adds no force; the animator above is still set from it, so it shows standing.
+        // Near-zero input adds no force, but has set the animator above to standing.
         if (inputMag <= 0.01f)
             return;
 

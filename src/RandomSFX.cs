@@ -35,7 +35,8 @@ public class RandomSFX : MonoBehaviour
 
 	public void OnDestroy ()
 	{
-		//Only play when an enemy lies in the direction we are heading; with no Rigidbody there is no heading
+		//Only play when an enemy lies in the direction we are heading
+		//With no Rigidbody there is no heading, so nothing plays
 
 		bool result = _rb != null && Physics.Raycast (transform.position, _rb.velocity, float.PositiveInfinity, _enemy);
 

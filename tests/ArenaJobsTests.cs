@@ -315,6 +315,7 @@ public class ArenaJobsTests
         Assert.Contains("audio: shot 1", printed);
         Assert.Single(GameObject.Find("GlobalAudioPlayer").GetComponents<AudioSource>());
 
+        // A sound on an object with no Rigidbody is destroyed without an error.
         Object.Destroy(new GameObject("Chime").AddComponent<SoundOnDeath>().gameObject);
         Assert.DoesNotContain("OnDestroy", Stage.Printed(() => Stage.Frames(1), error: true));
     }
