@@ -118,7 +118,7 @@ public class PlayerWeapon : WeaponBase
     {
         // _accuracyRadius is a full cone in degrees; 30 gives a random rotation within ±15°, in
         // radians.
-        float degree = Random.Range(-_accuracyRadius * 0.017453292f / 2, _accuracyRadius * 0.017453292f / 2);
+        float degree = Random.Range(-_accuracyRadius * Mathf.Deg2Rad / 2, _accuracyRadius * Mathf.Deg2Rad / 2);
 
         float x = dir.x * Mathf.Cos(degree) - dir.y * Mathf.Sin(degree);
         float y = dir.x * Mathf.Sin(degree) + dir.y * Mathf.Cos(degree);

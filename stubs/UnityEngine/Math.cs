@@ -166,7 +166,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float PI = (float)Math.PI;
-        internal const float Deg2Rad = PI / 180;
+        public const float Deg2Rad = PI / 180;
         public const float Rad2Deg = 180 / PI;
         public const float Infinity = float.PositiveInfinity;
 
