@@ -37,15 +37,13 @@ public class BehaviorPickUp : MonoBehaviour
         // Only the player picks it up; a knight or anything else passing through leaves it be.
         if (other.tag != "Player")
             return;
+        FreeTrailHead head = GameObject.FindObjectOfType<FreeTrailHead>();
+        if (head)
         {
-            FreeTrailHead head = GameObject.FindObjectOfType<FreeTrailHead>();
-            if (head)
-            {
-                head.AddNode(NodePrefab);
-                // GameStats.Instance must exist here, or picking up throws after the node is
-                // already added.
-                GameStats.Instance.FollowersCollected++;
-            }
+            head.AddNode(NodePrefab);
+            // GameStats.Instance must exist here, or picking up throws after the node is
+            // already added.
+            GameStats.Instance.FollowersCollected++;
         }
         // Relocates even when no trail head is found, so the pick-up never stays under the player.
         ChooseRandomLoc();
