@@ -76,11 +76,11 @@ public class LevelComponent : MonoBehaviour, ILevelHandler
         // decrease spawn delay down to its minimum
         for (int i = 0; i <_spawneridx; i++)
         {
-            float _spawnDelay = _spawnerList[i].GetComponent<EnemySpawner>().SpawnDelay;
-            _spawnDelay -= _spawnDelayDecreaseAmount;
-            if (_spawnDelay < _spawnDelayMinimum)
-                _spawnDelay = _spawnDelayMinimum;
-            _spawnerList[i].GetComponent<EnemySpawner>().SpawnDelay = _spawnDelay;
+            float spawnDelay = _spawnerList[i].GetComponent<EnemySpawner>().SpawnDelay;
+            spawnDelay -= _spawnDelayDecreaseAmount;
+            if (spawnDelay < _spawnDelayMinimum)
+                spawnDelay = _spawnDelayMinimum;
+            _spawnerList[i].GetComponent<EnemySpawner>().SpawnDelay = spawnDelay;
         }
 
         // New Spawner
@@ -92,11 +92,11 @@ public class LevelComponent : MonoBehaviour, ILevelHandler
         GameStats.Instance.FollowersCollected += 1;
 
         // increase bullet spread
-        PlayerWeapon _playerWep = GetComponent<PlayerWeapon>();
-        float _accuracyRadius = _playerWep.AccuracyRadius;
-        _accuracyRadius += _radiusIncreaseAmount;
-        _accuracyRadius = Mathf.Clamp(_accuracyRadius, 0, _accuracyMaxRadius);
-        GetComponent<PlayerWeapon>().AccuracyRadius = _accuracyRadius;
+        PlayerWeapon playerWeapon = GetComponent<PlayerWeapon>();
+        float accuracyRadius = playerWeapon.AccuracyRadius;
+        accuracyRadius += _radiusIncreaseAmount;
+        accuracyRadius = Mathf.Clamp(accuracyRadius, 0, _accuracyMaxRadius);
+        GetComponent<PlayerWeapon>().AccuracyRadius = accuracyRadius;
 
         //Spawn new enemies
         _spawneridx++;

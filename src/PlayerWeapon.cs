@@ -47,14 +47,14 @@ public class PlayerWeapon : WeaponBase
     }
     void Update()
     {
-        bool _canShoot = Input.GetMouseButton(0);
+        bool canShoot = Input.GetMouseButton(0);
         Vector3 dir = (_cursor.transform.position - this.transform.position);
         dir = dir.normalized;
         float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         // Offsets map the 2D aim angle onto the model's axes.
         transform.rotation = Quaternion.Euler(new Vector3(angle - 270, 270, 90));
         _cooldown -= Time.deltaTime;
-        if (!_canShoot)
+        if (!canShoot)
         {
            if (_anim != null)
             {
@@ -118,10 +118,10 @@ public class PlayerWeapon : WeaponBase
     {
         // _accuracyRadius is a full cone in degrees; 30 gives a random rotation within ±15°, in
         // radians.
-        float degree = Random.Range(-_accuracyRadius * Mathf.Deg2Rad / 2, _accuracyRadius * Mathf.Deg2Rad / 2);
+        float angle = Random.Range(-_accuracyRadius * Mathf.Deg2Rad / 2, _accuracyRadius * Mathf.Deg2Rad / 2);
 
-        float x = dir.x * Mathf.Cos(degree) - dir.y * Mathf.Sin(degree);
-        float y = dir.x * Mathf.Sin(degree) + dir.y * Mathf.Cos(degree);
+        float x = dir.x * Mathf.Cos(angle) - dir.y * Mathf.Sin(angle);
+        float y = dir.x * Mathf.Sin(angle) + dir.y * Mathf.Cos(angle);
         return new Vector2(x, y).normalized;
     }
 
@@ -131,10 +131,10 @@ public class PlayerWeapon : WeaponBase
 
         // The fire direction is combined with the prefab's own rotation so the model's orientation
         // is kept.
-        Quaternion _fireRot = Quaternion.LookRotation(direction);
-        Quaternion _prefabRot = bullet.transform.rotation;
-        _fireRot *= _prefabRot;
-        bullet.transform.rotation = _fireRot;
+        Quaternion fireRot = Quaternion.LookRotation(direction);
+        Quaternion prefabRot = bullet.transform.rotation;
+        fireRot *= prefabRot;
+        bullet.transform.rotation = fireRot;
         bullet.transform.position = origin;
 
         BulletBase bulletComp = bullet.GetComponent<BulletBase>();
