@@ -91,6 +91,7 @@ public class ArenaJobsTests
         var gun = new GameObject("Gun").AddComponent<PlayerWeapon>();
         gun.Bullet = Player.GetComponent<PlayerWeapon>().Bullet;
         gun.FireCooldown = 0.2f;
+        // Counting renames the bullets already flying, so the next count holds only the gun's.
         Stage.Count("Bullet(Clone)");
         Stage.Frames(30);
         Assert.Equal(3, Stage.Count("Bullet(Clone)"));
